@@ -1,0 +1,15 @@
+namespace Assets.SimpleAndroidNotifications
+{
+	/// <summary>
+	/// Small icon choices, picked through NotificationParams.SmallIcon.
+	/// </summary>
+	public enum NotificationIcon
+	{
+		Bell,
+		Clock,
+		Event,
+		Heart,
+		Message,
+		Star
+	}
+}
