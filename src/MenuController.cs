@@ -572,7 +572,7 @@ public class MenuController : MonoBehaviour
 			if (CoinManager.IsEnoughtCoinsToBuy(actualUpgradePrice))
 			{
 				upgradeWindowBuyButton.interactable = true;
-				colorBtn.a = 0.5f;
+				colorBtn.a = 1.0f;
 				upgradeWindowBtnText.color = colorBtn;
 			}
 			else

@@ -12,6 +12,7 @@ public class SplashLoader : MonoBehaviour
     {
         // Texts must be loaded before any later scene reads TextManager.
         TextManager.InitLanguage();
+        CoinManager.LoadCoins();
         Debug.Log("这是第1步!!!!");
     }
 

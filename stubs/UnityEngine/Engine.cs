@@ -166,7 +166,7 @@ namespace UnityEngine
         private static float fixedAccumulator;
         internal static bool building;
 
-        internal static IEnumerable<GameObject> Objects
+        public static IEnumerable<GameObject> Objects
         {
             get { return objects.ToArray(); }
         }
