@@ -90,7 +90,7 @@ public static class MenuScene
 
         Button shopButton = Kit.Button("ShopButton", garage, -880f, 360f);
         texts.shopButtonText = Kit.Text("ShopButtonText", shopButton);
-        shop.menuNotificationIcon = Kit.Text("ShopButtonNotification", shopButton, "!", 60f, 40f).gameObject;
+        shop.menuNotificationIcon = Kit.Text("ShopButtonNotification", shopButton, "!", 60f, 40f, false).gameObject;
 
         GameObject rows = Kit.Make("UpgradeRows", garage, -600f, 0f);
         Sprite[] barSprites = Kit.Sprites("barFull", "barEmpty");
@@ -255,7 +255,7 @@ public static class MenuScene
         shop.claimBtnText = Kit.Text("ClaimButtonText", shop.claimButton);
         shop.nextInText = Kit.Text("NextInText", bonus, "", 0f, -80f);
         texts.nextInText = shop.nextInText;
-        shop.shopNotificationIcon = Kit.Text("ShopNotification", bonus, "!", 120f, 200f).gameObject;
+        shop.shopNotificationIcon = Kit.Text("ShopNotification", bonus, "!", 120f, 200f, false).gameObject;
 
         GameObject packs = Kit.Make("CoinPacks", window, 200f, 0f, false);
         GameObject wallet = Kit.Make("WalletPanel", packs, -300f, 0f);

@@ -191,7 +191,7 @@ public class ShopController : MonoBehaviour
     /// </summary>
     public void ClaimBonus()
     {
-        CoinManager.coins += dailyBonusCoins;
+        CoinManager.AddCoins(dailyBonusCoins);
         menuController.ShopCoinAnimationTest(0);
         claimButton.interactable = false;
         PlayerPrefs.SetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss"));
