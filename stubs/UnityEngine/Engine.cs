@@ -325,12 +325,7 @@ namespace UnityEngine
                 {
                     if (component is MonoBehaviour behaviour)
                     {
-                        behaviour.StopAllCoroutines();
-                        if (behaviour.enableCalled)
-                        {
-                            behaviour.enableCalled = false;
-                            Invoke(behaviour, "OnDisable");
-                        }
+                        Disable(behaviour);
                     }
                 }
             }
@@ -417,12 +412,7 @@ namespace UnityEngine
                 {
                     if (component is MonoBehaviour behaviour)
                     {
-                        behaviour.StopAllCoroutines();
-                        if (behaviour.enableCalled)
-                        {
-                            behaviour.enableCalled = false;
-                            Invoke(behaviour, "OnDisable");
-                        }
+                        Disable(behaviour);
                     }
                     component.destroyed = true;
                     component.gameObject.components.Remove(component);
@@ -440,17 +430,22 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour behaviour)
                 {
-                    behaviour.StopAllCoroutines();
-                    if (behaviour.enableCalled)
-                    {
-                        behaviour.enableCalled = false;
-                        Invoke(behaviour, "OnDisable");
-                    }
+                    Disable(behaviour);
                 }
                 component.destroyed = true;
             }
             go.destroyed = true;
             objects.Remove(go);
+        }
+
+        private static void Disable(MonoBehaviour behaviour)
+        {
+            behaviour.StopAllCoroutines();
+            if (behaviour.enableCalled)
+            {
+                behaviour.enableCalled = false;
+                Invoke(behaviour, "OnDisable");
+            }
         }
 
         private static List<MonoBehaviour> ActiveBehaviours()
