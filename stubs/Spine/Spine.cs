@@ -19,16 +19,12 @@ namespace Spine
     /// <summary>An animation set on a track.</summary>
     public class TrackEntry
     {
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
-            Loop = loop;
         }
 
-        public int TrackIndex { get; }
         public Animation Animation { get; }
-        public bool Loop { get; }
     }
 
     /// <summary>The data of an event as keyed in the skeleton's animations.</summary>
@@ -64,7 +60,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry(trackIndex, new Animation(animationName), loop);
+            TrackEntry entry = new TrackEntry(new Animation(animationName));
             tracks[trackIndex] = entry;
             return entry;
         }

@@ -19,8 +19,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static float time;
-        public static float unscaledTime;
-        public static int frameCount;
     }
 
     /// <summary>
@@ -55,14 +53,13 @@ namespace UnityEngine
     /// </summary>
     public class Coroutine : YieldInstruction
     {
-        internal enum Wait { None, NextFrame, Seconds, EndOfFrame, Other }
+        internal enum Wait { None, NextFrame, Seconds, EndOfFrame }
 
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Wait wait;
         internal float resumeTime;
-        internal Coroutine waitingFor;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -86,8 +83,6 @@ namespace UnityEngine
                     return true;
                 case Wait.Seconds:
                     return Time.time >= resumeTime;
-                case Wait.Other:
-                    return waitingFor == null || waitingFor.done;
                 default:
                     return false;
             }
@@ -133,11 +128,6 @@ namespace UnityEngine
                 else if (current is WaitForEndOfFrame)
                 {
                     wait = Wait.EndOfFrame;
-                }
-                else if (current is Coroutine other)
-                {
-                    wait = Wait.Other;
-                    waitingFor = other;
                 }
                 else
                 {
@@ -186,8 +176,6 @@ namespace UnityEngine
             quitRequested = false;
             Time.timeScale = 1f;
             Time.time = 0f;
-            Time.unscaledTime = 0f;
-            Time.frameCount = 0;
             Time.deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;
             SceneManager.Reset();
@@ -208,9 +196,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
-            Time.unscaledTime += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
 
             foreach (MonoBehaviour behaviour in ActiveBehaviours())
