@@ -88,6 +88,7 @@ public class JobTests : Play
         Run("tap ShopController ClaimBonus", "wait 1.5");
         Dictionary<string, string> shown = Shown();
         Assert.Equal(coins + 50, CoinManager.coins);
+        Assert.Equal(coins + 50, PlayerPrefs.GetInt("coins"));
         Assert.StartsWith("23:59:", shown["ClaimButtonText"]);
         Assert.Equal("off", shown["ClaimButton"]);
         Assert.False(shown.ContainsKey("ShopButtonNotification"));
