@@ -213,36 +213,17 @@ public static class Commands
     }
 
     /// <summary>
-    /// The part of the text that shows: tags are kept, characters past maxVisibleCharacters are cut, and
-    /// line breaks are written as \n so each text stays on one line.
+    /// The part of the text that shows: characters past maxVisibleCharacters (only the typed story sets it)
+    /// are cut, and line breaks are written as \n so each text stays on one line.
     /// </summary>
     private static string Visible(TMP_Text text)
     {
         string s = text.text ?? string.Empty;
-        int limit = text.maxVisibleCharacters;
-        StringBuilder shown = new StringBuilder();
-        int count = 0;
-        for (int i = 0; i < s.Length; i++)
+        if (s.Length > text.maxVisibleCharacters)
         {
-            if (s[i] == '<' && i + 1 < s.Length && !char.IsWhiteSpace(s[i + 1]))
-            {
-                int close = s.IndexOf('>', i + 1);
-                int reopen = s.IndexOf('<', i + 1);
-                if (close > i + 1 && (reopen < 0 || reopen > close))
-                {
-                    shown.Append(s, i, close - i + 1);
-                    i = close;
-                    continue;
-                }
-            }
-            if (count >= limit)
-            {
-                break;
-            }
-            count++;
-            shown.Append(s[i]);
+            s = s.Substring(0, text.maxVisibleCharacters);
         }
-        return shown.ToString().Replace("\r", string.Empty).Replace("\n", "\\n");
+        return s.Replace("\r", string.Empty).Replace("\n", "\\n");
     }
 
     private static string Describe(Exception e)
