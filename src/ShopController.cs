@@ -125,8 +125,8 @@ public class ShopController : MonoBehaviour
         // With no stored date, "now" is both read and stored, so the countdown starts a full day.
         if (!PlayerPrefs.HasKey("playDate"))
         {
-            oldDateMC = PlayerPrefs.GetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss"));
-            PlayerPrefs.SetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss"));
+            oldDateMC = PlayerPrefs.GetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+            PlayerPrefs.SetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
         }
 
         else
@@ -194,7 +194,7 @@ public class ShopController : MonoBehaviour
         CoinManager.AddCoins(dailyBonusCoins);
         menuController.ShopCoinAnimationTest(0);
         claimButton.interactable = false;
-        PlayerPrefs.SetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss"));
+        PlayerPrefs.SetString("playDate", System.DateTime.Now.ToString("MM/dd/yy H:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
         menuNotificationIcon.SetActive(false);
         shopNotificationIcon.SetActive(false);
         SetRewardNotification();

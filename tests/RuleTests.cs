@@ -310,7 +310,8 @@ public class LanguageRules : Play
 }
 
 /// <summary>
-/// ShopController's daily bonus: the 24 h countdown after a claim, and the second claim a day later.
+/// ShopController's daily bonus: the 24 h countdown after a claim in any culture, and the second claim a day
+/// later.
 /// </summary>
 public class ShopRules : Play
 {
@@ -342,6 +343,16 @@ public class ShopRules : Play
         Assert.Single(NotificationManager.Pending);
         Assert.NotSame(first, NotificationManager.Pending[1]);
         Assert.Equal(TimeSpan.FromHours(24), NotificationManager.Pending[1].Delay);
+    }
+
+    [Fact]
+    public void UnderAGermanCultureAClaimStartsTheCountdown()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+        CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("de-DE");
+        ToGarage();
+        Run("tap MenuController ShopWindowIn", "wait 1", "tap ShopController ClaimBonus", "wait 1.5");
+        Assert.Matches("^(23:59:5[0-9]|24:00:00)$", Shown()["ClaimButtonText"]);
     }
 }
 
