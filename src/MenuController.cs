@@ -152,7 +152,6 @@ public class MenuController : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		CoinManager.AddCoins(1000000);
 		SetUpgradePanels();
 		SetActualCar();
 		InitSettingsWindow();

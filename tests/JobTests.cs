@@ -27,7 +27,7 @@ public class JobTests : Play
     {
         Run("wait 3");
         Dictionary<string, string> shown = Shown();
-        Assert.Equal("1 000 050 <sprite=0>", shown["CoinText"]);
+        Assert.Equal("50 <sprite=0>", shown["CoinText"]);
         Assert.Equal("STAGE 1-1", shown["StageText"]);
         Assert.Equal("300 <sprite=0>", shown["Upgrade0Price"]);
         Assert.Equal("→", shown["UpgradeArrowLeft"]);
@@ -47,14 +47,15 @@ public class JobTests : Play
     [Fact]
     public void BuyingAnUpgradeTakesCoinsRaisesTheLevelAndPutsThePartOnTheCar()
     {
+        CoinManager.coins = 300;
         ToGarage();
-        int coins = CoinManager.coins;
         Run("tap Upgrade0 OnClick", "wait 1");
         Dictionary<string, string> shown = Shown();
         Assert.Equal("TURBO", shown["UpgradeName"]);
         Assert.Equal("300 <sprite=0>", shown["UpgradeBuyText"]);
+        Assert.Equal("on", shown["UpgradeBuyButton"]);
         Run("tap MenuController BuyUpgrade", "wait 1.5");
-        Assert.Equal(coins - 300, CoinManager.coins);
+        Assert.Equal(0, CoinManager.coins);
         Assert.Equal(1, GameData.GetCarUpgradeLevel(0, 0));
         Assert.Equal("700 <sprite=0>", Shown()["Upgrade0Price"]);
         Assert.True(Named("Car0Turbo").activeInHierarchy);
@@ -129,7 +130,7 @@ public class JobTests : Play
             "tap MenuController BuyUpgrade", "wait 1.5", "tap MenuController DeleteUpgrades",
             "tap MenuController SetUpgradePanels");
         Assert.Equal(0, GameData.GetCarUpgradeLevel(0, 4));
-        Assert.Equal("150 <sprite=0>", Shown()["Upgrade4Price"]);
+        Assert.Equal("50 <sprite=0>", Shown()["Upgrade4Price"]);
         TextWriter console = Console.Out;
         StringWriter printed = new StringWriter();
         Console.SetOut(printed);
@@ -165,6 +166,7 @@ public class JobTests : Play
     {
         GameData.SetActualLevelId(2);
         GameData.SetActualCarIndex(1);
+        CoinManager.coins = 1050;
         ToGarage();
         Run("tap Upgrade0 OnClick", "wait 1", "tap MenuController BuyUpgrade", "wait 1.5",
             "tap Upgrade3 OnClick", "wait 1", "tap MenuController BuyUpgrade", "wait 1.5",

@@ -155,7 +155,7 @@ public class LevelEndRules : Play
         Dictionary<string, string> result = Shown();
         int coins = CoinManager.coins;
         Assert.Equal("on", result["ResultGarageButton"]);
-        Assert.True(coins > 1000050);
+        Assert.True(coins > 50);
 
         Level().GameLost();
         Level().SectionFinished();
@@ -366,8 +366,6 @@ public class CoinRules : Play
     public void TheWholeBalanceBuysAndTheBalanceIsKeptForTheNextStart()
     {
         ToGarage();
-        Assert.Equal(1000050, PlayerPrefs.GetInt("coins"));
-        CoinManager.coins = 150;
         Run("tap Upgrade4 OnClick", "wait 1");
         Assert.Equal("on", Shown()["UpgradeBuyButton"]);
         Run("tap MenuController BuyUpgrade", "wait 1.5");
@@ -379,7 +377,7 @@ public class CoinRules : Play
         Run("wait 0.5");
         Assert.Equal(0, CoinManager.coins);
         Run("wait 3");
-        Assert.Equal("1 000 000 <sprite=0>", Shown()["CoinText"]);
+        Assert.Equal("0 <sprite=0>", Shown()["CoinText"]);
     }
 }
 
