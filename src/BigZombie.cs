@@ -123,6 +123,7 @@ public class BigZombie : MonoBehaviour
 	{
 		isZombieDead = true;
 		StopCoroutine(moveZombie);
+		StopCoroutine(runZombie);
 		Object.Destroy(_rigidbody2D);
 	}
 
@@ -142,7 +143,7 @@ public class BigZombie : MonoBehaviour
 	private void OnBecameInvisible()
 	{
 		StopCoroutine(moveZombie);
+		StopCoroutine(runZombie);
 		skeletonAnimation.enabled = false;
-		base.gameObject.SetActive(value: false);
 	}
 }

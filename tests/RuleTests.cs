@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Assets.SimpleAndroidNotifications;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -463,6 +464,29 @@ public class ZombieRules : Play
         big.HitZombie(Vector2.one);
         Run("wait 0.5");
         Assert.Equal(4, LevelController.zombiesHit);
+    }
+
+    [Fact]
+    public void ABigZombieThatLeftTheViewMovesAgainWhenTheCameraComesBack()
+    {
+        ToRace();
+        Transform big = GameObject.Find("BigZombie").transform;
+        SkeletonAnimation skeleton = GameObject.Find("BigZombieBody").GetComponent<SkeletonAnimation>();
+        Transform view = Camera.main.transform;
+        big.position = new Vector3(view.position.x + 5f, 0f, 0f);
+        Run("wait 0.5");
+        view.position += new Vector3(100f, 0f, 0f);
+        Run("wait 0.5");
+        Assert.False(skeleton.enabled);
+        float x = big.position.x;
+        Run("wait 0.5");
+        Assert.Equal(x, big.position.x);
+
+        view.position -= new Vector3(100f, 0f, 0f);
+        Run("wait 0.5");
+        Assert.True(skeleton.gameObject.activeInHierarchy);
+        Assert.True(skeleton.enabled);
+        Assert.True(big.position.x < x);
     }
 }
 
