@@ -293,9 +293,9 @@ public class CarController : MonoBehaviour
 		// vector.
 		if (!isGrounded && !isTurboEnabled && torqueDirection == 0)
 		{
-			Vector3 vector2 = Vector3.Cross(Quaternion.AngleAxis(_rigidbody2D.angularVelocity * 57.29578f * 0.025f, Vector3.forward) * base.transform.up, Vector3.up);
+			Vector3 vector2 = Vector3.Cross(Quaternion.AngleAxis(_rigidbody2D.angularVelocity * 0.025f, Vector3.forward) * base.transform.up, Vector3.up);
 			vector2 = Vector3.Project(vector2, base.transform.forward);
-			_rigidbody2D.AddTorque(vector2.z * 350f * Mathf.Sin(base.transform.localRotation.eulerAngles.z));
+			_rigidbody2D.AddTorque(vector2.z * 350f * Mathf.Sin(base.transform.localRotation.eulerAngles.z * Mathf.Deg2Rad));
 		}
 	}
 

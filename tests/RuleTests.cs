@@ -206,6 +206,18 @@ public class CarRules : Play
     }
 
     [Fact]
+    public void AnAirborneCarTiltedUpIsTurnedBackTowardsLevel()
+    {
+        ToRace();
+        Run("tap LevelUIController GasDown", "tap LevelUIController GasUp");
+        Car().transform.position += new Vector3(0f, 50f, 0f);
+        Car().transform.rotation = Quaternion.Euler(0f, 0f, 30f);
+        Run("wait 0.3");
+        Assert.True(Car()._rigidbody2D.angularVelocity < 0f);
+        Assert.InRange(Car().transform.eulerAngles.z, 1f, 30f);
+    }
+
+    [Fact]
     public void RunningOutOfFuelWarnsAndEndsThePush()
     {
         ToRace();
