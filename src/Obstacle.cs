@@ -36,7 +36,7 @@ public class Obstacle : MonoBehaviour
         for (int i = 0; i < obstacleParts.Length; i++)
         {
             cratePartsPosition[i] = obstacleParts[i].transform.localPosition;
-            cratePartsRotation[i] = obstacleParts[i].transform.rotation;
+            cratePartsRotation[i] = obstacleParts[i].transform.localRotation;
         }
 
         // Overrides the inspector value with a random break threshold between 3 and 7.
@@ -93,11 +93,12 @@ public class Obstacle : MonoBehaviour
     public void ResetCrate()
     {
         destroyedCratePartsCount = 0;
+        isDestroyed = false;
         gameObject.transform.rotation = Quaternion.identity;
 
         for (int i = 0; i < cratePartsCount; i++)
         {
-            obstacleParts[i].transform.rotation = cratePartsRotation[i];
+            obstacleParts[i].transform.localRotation = cratePartsRotation[i];
             obstacleParts[i].transform.localPosition = cratePartsPosition[i];
         }
         boxColl2D.enabled = true;

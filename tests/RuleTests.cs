@@ -428,6 +428,14 @@ public class ObstacleRules : Play
         Assert.True(hard.boxColl2D.enabled);
         Assert.Equal(RigidbodyType2D.Dynamic, hard.rb2D.bodyType);
         Assert.Same(hard.gameObject, GameObject.Find("Crate1Pool").GetComponent<ObjectPooler>().GetObject());
+
+        Place("Crate1Pool", 0f, 100f);
+        GameObject catcher = new GameObject("Catcher");
+        catcher.layer = 15;
+        catcher.AddComponent<BoxCollider2D>();
+        catcher.transform.position = new Vector3(0f, 100f, 0f);
+        Run("wait 0.1");
+        Assert.False(hard.gameObject.activeSelf);
     }
 
     [Fact]
