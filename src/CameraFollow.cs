@@ -43,7 +43,6 @@ public class CameraFollow : MonoBehaviour
 		cameraZoomInSize = gameCamera.orthographicSize;
 		gameCamera.transform.position = carController.transform.position + cameraOffset;
 		newPosition = carController.transform.position;
-		// Measured once from the starting size; later zoom changes don't update these bounds.
 		cameraBounds = OrthographicBounds(gameCamera);
 		leftWall.transform.position = gameCamera.transform.position + leftWallOffset;
 		// This is the starting camera-to-wall gap. The wall moves only when the camera pulls
@@ -55,6 +54,7 @@ public class CameraFollow : MonoBehaviour
 
 	private void LateUpdate()
 	{
+		cameraBounds = OrthographicBounds(gameCamera);
 		// The last two frames' car positions tell whether the car moved right.
 		if (newPosition.x > oldPosition.x)
 		{

@@ -561,8 +561,6 @@ public class CarController : MonoBehaviour
 
 	public void PlayEngineSound()
 	{
-		// Cancels every tween on this object, including a turbo fade-out started by
-		// StopTurboSound.
 		if (LeanTween.isTweening(base.gameObject))
 		{
 			LeanTween.cancel(base.gameObject);
@@ -591,6 +589,7 @@ public class CarController : MonoBehaviour
 
 	public void PlayTurboSound()
 	{
+		LeanTween.cancel(turboSound.gameObject);
 		turboSound.Play();
 		LeanTween.value(turboSound.volume, 1.5f, 0.5f).setOnUpdate(delegate(float volume)
 		{
@@ -600,7 +599,7 @@ public class CarController : MonoBehaviour
 
 	public void StopTurboSound()
 	{
-		LeanTween.value(base.gameObject, turboSound.volume, 0f, 0.5f).setOnUpdate(delegate(float volume)
+		LeanTween.value(turboSound.gameObject, turboSound.volume, 0f, 0.5f).setOnUpdate(delegate(float volume)
 		{
 			turboSound.volume = volume;
 		}).setOnComplete((System.Action)delegate

@@ -107,17 +107,14 @@ public class Explosion : MonoBehaviour
 
             Rigidbody2D rb = item.GetComponent<Rigidbody2D>();
             if (rb != null) {
+                float bodyForce = force;
                 if (item.gameObject.layer == (int)Constants.Layers.Player) {
-                    // force is a shared field, so each player-layer body hit divides it again for
-                    // every body after it in the loop.
-                    force = force / 2.2f;
+                    bodyForce = force / 2.2f;
                 }
-                AddExplosionForce(rb, force, radius, upliftModifer);
+                AddExplosionForce(rb, bodyForce, radius, upliftModifer);
             }
             else if (item.gameObject.layer == (int)Constants.Layers.Zombie) {
-                // Zombies without a Rigidbody2D get a hit vector that grows with their distance
-                // from the barrel, since the offset is not normalized.
-                item.GetComponent<Zombie>().HitZombie((force * (item.transform.position - transform.position) * 500));
+                item.GetComponent<Zombie>().HitZombie((force * (item.transform.position - transform.position).normalized * 500));
             }
         }
         barrelsRenderer.enabled = false;

@@ -581,11 +581,11 @@ public class LevelUIController : MonoBehaviour
         resScrn_totalCoinsText.text = "0" + TextManager.coinTMP;
         resScrn_adRewardText.text = "0" + TextManager.coinTMP;
 
-        // Diffs are taken before AnimateResultScreen rescales averageSpeed. avgSpeedDiff is
-        // therefore in the raw speed units, not km/h.
+        // Diffs are taken before AnimateResultScreen rescales averageSpeed, so avgSpeedDiff is
+        // scaled to km/h here.
         distanceDiff = LevelController.distance - LevelController.bestDistance;
         zombiesHitDiff = LevelController.zombiesHit - LevelController.mostZombiesHit;
-        avgSpeedDiff = LevelController.averageSpeed - LevelController.bestAverageSpeed;
+        avgSpeedDiff = (LevelController.averageSpeed - LevelController.bestAverageSpeed) * 2.2f;
 
         if (distanceDiff < 0f)
         {
@@ -783,6 +783,10 @@ public class LevelUIController : MonoBehaviour
         resScrn_garageButtonText.color = tempColor;
 
         LeanTween.cancelAll();
+        if (adButtonGlareRT.gameObject.activeSelf)
+        {
+            adButtonGlareRT.anchoredPosition = adBtnGlareStartPos;
+        }
 
         // After an ad, only the totals need finishing. The coin flight coroutines are stopped and
         // their parent is hidden.

@@ -31,5 +31,7 @@ public class TutorialArrowAnimation : MonoBehaviour
 	{
         LeanTween.cancel(arrows[0]);
         LeanTween.cancel(arrows[1]);
+        arrows[0].anchoredPosition = originalPositions[0];
+        arrows[1].anchoredPosition = originalPositions[1];
     }
 }
