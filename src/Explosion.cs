@@ -32,7 +32,7 @@ public class Explosion : MonoBehaviour
         // take harder hits than others to go off.
         explosionImpuls = Random.Range(7f, 10);
         // Only layers 8, 11 and 17 are caught by the blast overlap.
-        layerMask = (1 << 8) | (1 << 11) | (1 << 17);
+        layerMask = (1 << (int)Constants.Layers.Player) | (1 << 11) | (1 << (int)Constants.Layers.Zombie);
     }
 
     private void OnCollisionEnter2D(Collision2D collision) {

@@ -51,7 +51,7 @@ public class Obstacle : MonoBehaviour
             gameObject.SetActive(false);
             gameObject.transform.rotation = Quaternion.identity;
         }
-        else if (collision.gameObject.layer == 21)
+        else if (collision.gameObject.layer == (int)Constants.Layers.CarDrill)
         {
             Destroy();
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A one-shot trigger that swaps its marker transforms for pooled crates or planks when layer 8
+/// A one-shot trigger that swaps its marker transforms for pooled crates or planks when the car
 /// enters.
 /// </summary>
 public class ObstacleSpawner : MonoBehaviour
@@ -20,7 +20,7 @@ public class ObstacleSpawner : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.layer == 8 && !isTriggered)
+        if (collision.gameObject.layer == (int)Constants.Layers.Player && !isTriggered)
         {
             // The flag makes a second overlap before deactivation spawn nothing.
             isTriggered = true;

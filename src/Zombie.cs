@@ -37,7 +37,7 @@ public class Zombie : MonoBehaviour
         }
 
         // collide with car
-        if (collision.contacts[0].collider.gameObject.layer == 8 && !isZombieDead)
+        if (collision.contacts[0].collider.gameObject.layer == (int)Constants.Layers.Player && !isZombieDead)
         {
             isZombieDead = true;
 
@@ -58,7 +58,7 @@ public class Zombie : MonoBehaviour
 
         }
         // hit by hammer
-        else if (collision.contacts[0].collider.gameObject.layer == 21 && !isZombieDead)
+        else if (collision.contacts[0].collider.gameObject.layer == (int)Constants.Layers.CarDrill && !isZombieDead)
         {
             isZombieDead = true;
 
