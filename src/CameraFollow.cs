@@ -62,10 +62,8 @@ public class CameraFollow : MonoBehaviour
 			// of its usual place in the view.
 			if (gameCamera.transform.position.x - cameraBounds.size.x / 2f > leftWall.transform.position.x || carController.transform.position.x > gameCamera.transform.position.x - cameraOffset.x)
 			{
-				Vector3 position = gameCamera.transform.position;
 				Vector3 target = carController.transform.position + cameraOffset;
-				Vector3 position2 = Vector3.SmoothDamp(position, target, ref velocity, smoothSpeed);
-				gameCamera.transform.position = position2;
+				gameCamera.transform.position = Vector3.SmoothDamp(gameCamera.transform.position, target, ref velocity, smoothSpeed);
 				if (Mathf.Abs(gameCamera.transform.position.x - leftWall.transform.position.x) > wallCameraMinDist)
 				{
 					leftWall.transform.position = gameCamera.transform.position + leftWallOffset;
@@ -86,10 +84,8 @@ public class CameraFollow : MonoBehaviour
 		{
 			// When moving back, follow only while the view's left edge stays right of the wall, so
 			// the camera stops at it.
-			Vector3 position3 = gameCamera.transform.position;
-			Vector3 target2 = carController.transform.position + cameraOffset;
-			Vector3 position4 = Vector3.SmoothDamp(position3, target2, ref velocity, smoothSpeed);
-			gameCamera.transform.position = position4;
+			Vector3 target = carController.transform.position + cameraOffset;
+			gameCamera.transform.position = Vector3.SmoothDamp(gameCamera.transform.position, target, ref velocity, smoothSpeed);
 		}
 		oldPosition = newPosition;
 		newPosition = carController.transform.position;
@@ -97,9 +93,9 @@ public class CameraFollow : MonoBehaviour
 
 	public Bounds OrthographicBounds(Camera camera)
 	{
-		float num = (float)Screen.width / (float)Screen.height;
-		float num2 = camera.orthographicSize * 2f;
-		return new Bounds(camera.transform.position, new Vector3(num2 * num, num2, 0f));
+		float aspect = (float)Screen.width / Screen.height;
+		float height = camera.orthographicSize * 2f;
+		return new Bounds(camera.transform.position, new Vector3(height * aspect, height, 0f));
 	}
 
 	/// <summary>
@@ -110,7 +106,7 @@ public class CameraFollow : MonoBehaviour
 	{
 		carController = car.GetComponent<CarController>();
 		speedToZoom = carController.maxSpeed * 0.95f;
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 	}
 
 	private void ZoomOut()
@@ -118,9 +114,9 @@ public class CameraFollow : MonoBehaviour
 		isZoomedOut = true;
 		// Cancelling the running zoom first keeps two tweens from writing the size; the new one
 		// starts from the current size.
-		LeanTween.cancel(base.gameObject);
+		LeanTween.cancel(gameObject);
 		float from = gameCamera.orthographicSize;
-		LeanTween.value(base.gameObject, from, cameraZoomOutSize, cameraZoomSpeed).setOnUpdate(delegate(float size)
+		LeanTween.value(gameObject, from, cameraZoomOutSize, cameraZoomSpeed).setOnUpdate(delegate(float size)
 		{
 			gameCamera.orthographicSize = size;
 		});
@@ -129,9 +125,9 @@ public class CameraFollow : MonoBehaviour
 	private void ZoomIn()
 	{
 		isZoomedOut = false;
-		LeanTween.cancel(base.gameObject);
+		LeanTween.cancel(gameObject);
 		float from = gameCamera.orthographicSize;
-		LeanTween.value(base.gameObject, from, cameraZoomInSize, cameraZoomSpeed).setOnUpdate(delegate(float size)
+		LeanTween.value(gameObject, from, cameraZoomInSize, cameraZoomSpeed).setOnUpdate(delegate(float size)
 		{
 			gameCamera.orthographicSize = size;
 		});

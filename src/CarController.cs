@@ -157,7 +157,7 @@ public class CarController : MonoBehaviour
 		raycastLayerMask = 1051136;
 		// This is the wheel diameter in world units and the ray length below each wheel. E.g.
 		// radius 0.5 with scales 1 and 0.8 gives 0.8.
-		wheelSize = wheelColliders[0].radius * wheelColliders[0].transform.localScale.x * base.transform.localScale.x;
+		wheelSize = wheelColliders[0].radius * wheelColliders[0].transform.localScale.x * transform.localScale.x;
 		wheelSize *= 2f;
 		checkDistance = true;
 		StartCoroutine(WheelGroundDistanceChecker());
@@ -202,20 +202,20 @@ public class CarController : MonoBehaviour
 		}
 		else if (torqueDirection == -1)
 		{
-			_rigidbody2D.AddTorque(0f - torqueForce);
+			_rigidbody2D.AddTorque(-torqueForce);
 			_rigidbody2D.angularVelocity = 0f;
 		}
 		if (isTurboEnabled && isEnoughTurbo)
 		{
-			Vector3 normalized = base.transform.TransformDirection(Vector3.right);
+			Vector3 forward = transform.TransformDirection(Vector3.right);
 			// Turbo force fades linearly to zero at maxTurboSpeed, e.g. power 2000 at speed 20 of
 			// 40 gives 1000. The clamp keeps turbo from braking.
-			float num = 1f - _rigidbody2D.velocity.magnitude / maxTurboSpeed;
-			if (num < 0f)
+			float turboFactor = 1f - _rigidbody2D.velocity.magnitude / maxTurboSpeed;
+			if (turboFactor < 0f)
 			{
-				num = 0f;
+				turboFactor = 0f;
 			}
-			_rigidbody2D.AddForce(normalized * turboPower * num);
+			_rigidbody2D.AddForce(forward * turboPower * turboFactor);
 			UseTurbo();
 			// Turbo also burns fuel at the idle rate.
 			UseFuel(defaultFuelBurnRate);
@@ -226,9 +226,9 @@ public class CarController : MonoBehaviour
 			// accumulating and is not reset when gas is released.
 			if (_rigidbody2D.velocity.magnitude < maxSpeed && isGrounded)
 			{
-				Vector3 normalized2 = base.transform.TransformDirection(Vector3.right);
+				Vector3 forward = transform.TransformDirection(Vector3.right);
 				// A nose-up tilt of 20 to 80 degrees counts as a hill and uses accelerationToHill.
-				if (base.transform.rotation.eulerAngles.z > 20f && base.transform.rotation.eulerAngles.z < 80f)
+				if (transform.rotation.eulerAngles.z > 20f && transform.rotation.eulerAngles.z < 80f)
 				{
 					power += accelerationToHill * Time.deltaTime;
 					if (power < 0f)
@@ -240,8 +240,7 @@ public class CarController : MonoBehaviour
 				{
 					power += acceleration * Time.deltaTime;
 				}
-				Vector3 vector = normalized2.normalized * power;
-				_rigidbody2D.AddForce(vector);
+				_rigidbody2D.AddForce(forward.normalized * power);
 			}
 			else if (!isGrounded)
 			{
@@ -293,9 +292,9 @@ public class CarController : MonoBehaviour
 		// vector.
 		if (!isGrounded && !isTurboEnabled && torqueDirection == 0)
 		{
-			Vector3 vector2 = Vector3.Cross(Quaternion.AngleAxis(_rigidbody2D.angularVelocity * 0.025f, Vector3.forward) * base.transform.up, Vector3.up);
-			vector2 = Vector3.Project(vector2, base.transform.forward);
-			_rigidbody2D.AddTorque(vector2.z * 350f * Mathf.Sin(base.transform.localRotation.eulerAngles.z * Mathf.Deg2Rad));
+			Vector3 correction = Vector3.Cross(Quaternion.AngleAxis(_rigidbody2D.angularVelocity * 0.025f, Vector3.forward) * transform.up, Vector3.up);
+			correction = Vector3.Project(correction, transform.forward);
+			_rigidbody2D.AddTorque(correction.z * 350f * Mathf.Sin(transform.localRotation.eulerAngles.z * Mathf.Deg2Rad));
 		}
 	}
 
@@ -337,7 +336,7 @@ public class CarController : MonoBehaviour
 			for (int i = 0; i < wheelRigidbodies.Length; i++)
 			{
 				hits[i] = Physics2D.Raycast(wheelRigidbodies[i].transform.position, Vector3.down, wheelSize, raycastLayerMask);
-				if ((bool)hits[i])
+				if (hits[i])
 				{
 					groundedWheelsCount++;
 					// Dust appears only above 80 deg/s of wheel spin, at spin/50, e.g. 400 -> 8
@@ -381,46 +380,46 @@ public class CarController : MonoBehaviour
 	/// </summary>
 	public void SetCar()
 	{
-		int carUpgradeLevel = GameData.GetCarUpgradeLevel(carID, 2);
+		int armorLevel = GameData.GetCarUpgradeLevel(carID, 2);
 		// Armor level n enables the first n armors, so armors needs at least n entries.
-		for (int i = 0; i < carUpgradeLevel && carUpgradeLevel != 0; i++)
+		for (int i = 0; i < armorLevel && armorLevel != 0; i++)
 		{
-			armors[i].SetActive(value: true);
+			armors[i].SetActive(true);
 		}
-		int carUpgradeLevel2 = GameData.GetCarUpgradeLevel(carID, 1);
-		for (int j = 0; j < wheelSRs.Length && carUpgradeLevel2 != 0; j++)
+		int wheelLevel = GameData.GetCarUpgradeLevel(carID, 1);
+		for (int j = 0; j < wheelSRs.Length && wheelLevel != 0; j++)
 		{
 			// Wheel level n uses wheelSprites[n - 1]; level 0 keeps the default sprites.
-			wheelSRs[j].sprite = wheelSprites[carUpgradeLevel2 - 1];
+			wheelSRs[j].sprite = wheelSprites[wheelLevel - 1];
 		}
-		int carUpgradeLevel3 = GameData.GetCarUpgradeLevel(carID, 0);
-		if (carUpgradeLevel3 != 0)
+		int turboLevel = GameData.GetCarUpgradeLevel(carID, 0);
+		if (turboLevel != 0)
 		{
-			turbo.SetActive(value: true);
+			turbo.SetActive(true);
 		}
-		int carUpgradeLevel4 = GameData.GetCarUpgradeLevel(carID, 3);
-		if (carUpgradeLevel4 != 0)
+		int gunLevel = GameData.GetCarUpgradeLevel(carID, 3);
+		if (gunLevel != 0)
 		{
-			gun.gameObject.SetActive(value: true);
+			gun.gameObject.SetActive(true);
 		}
 		CarUpdateData carUpdate = GameData.GetCarUpdate(carID);
-		int carUpgradeLevel5 = GameData.GetCarUpgradeLevel(carID, 6);
+		int engineLevel = GameData.GetCarUpgradeLevel(carID, 6);
 		// updateData[slot][row, level]: the row picks the stat and the column the level, so each
 		// table needs a column for level 0.
-		acceleration = carUpdate.updateData[6][0, carUpgradeLevel5];
-		fuelBurnRate = carUpdate.updateData[6][1, carUpgradeLevel5];
-		hillAccelerationCoef = carUpdate.updateData[1][0, carUpgradeLevel2];
-		gun.bullets = (int)carUpdate.updateData[3][0, carUpgradeLevel4];
-		int carUpgradeLevel6 = GameData.GetCarUpgradeLevel(carID, 4);
-		maxFuelAmount = carUpdate.updateData[4][0, carUpgradeLevel6];
+		acceleration = carUpdate.updateData[6][0, engineLevel];
+		fuelBurnRate = carUpdate.updateData[6][1, engineLevel];
+		hillAccelerationCoef = carUpdate.updateData[1][0, wheelLevel];
+		gun.bullets = (int)carUpdate.updateData[3][0, gunLevel];
+		int fuelLevel = GameData.GetCarUpgradeLevel(carID, 4);
+		maxFuelAmount = carUpdate.updateData[4][0, fuelLevel];
 		fuelAmount = maxFuelAmount;
-		int carUpgradeLevel7 = GameData.GetCarUpgradeLevel(carID, 5);
-		LevelController.obstacleWeights = (int)carUpdate.updateData[5][0, carUpgradeLevel7];
-		int carUpgradeLevel8 = GameData.GetCarUpgradeLevel(carID, 7);
-		maxSpeed = carUpdate.updateData[7][0, carUpgradeLevel8];
-		turboPower = carUpdate.updateData[0][0, carUpgradeLevel3];
-		maxTurboSpeed = carUpdate.updateData[0][1, carUpgradeLevel3];
-		maxTurboAmount = carUpdate.updateData[0][2, carUpgradeLevel3];
+		int weightLevel = GameData.GetCarUpgradeLevel(carID, 5);
+		LevelController.obstacleWeights = (int)carUpdate.updateData[5][0, weightLevel];
+		int speedLevel = GameData.GetCarUpgradeLevel(carID, 7);
+		maxSpeed = carUpdate.updateData[7][0, speedLevel];
+		turboPower = carUpdate.updateData[0][0, turboLevel];
+		maxTurboSpeed = carUpdate.updateData[0][1, turboLevel];
+		maxTurboAmount = carUpdate.updateData[0][2, turboLevel];
 		turboAmount = maxTurboAmount;
 		// Turbo top speed stays at least 10 above maxSpeed, e.g. maxSpeed 20 with 18 -> 30.
 		if (maxTurboSpeed <= maxSpeed)
@@ -561,12 +560,12 @@ public class CarController : MonoBehaviour
 
 	public void PlayEngineSound()
 	{
-		if (LeanTween.isTweening(base.gameObject))
+		if (LeanTween.isTweening(gameObject))
 		{
-			LeanTween.cancel(base.gameObject);
+			LeanTween.cancel(gameObject);
 		}
 		engineSound.Play();
-		LeanTween.value(base.gameObject, engineSound.volume, engineVolume, 0.6f).setOnUpdate(delegate(float volume)
+		LeanTween.value(gameObject, engineSound.volume, engineVolume, 0.6f).setOnUpdate(delegate(float volume)
 		{
 			engineSound.volume = volume;
 		});
@@ -574,14 +573,14 @@ public class CarController : MonoBehaviour
 
 	public void StopEngineSound()
 	{
-		if (LeanTween.isTweening(base.gameObject))
+		if (LeanTween.isTweening(gameObject))
 		{
-			LeanTween.cancel(base.gameObject);
+			LeanTween.cancel(gameObject);
 		}
-		LeanTween.value(base.gameObject, engineSound.volume, 0f, 0.6f).setOnUpdate(delegate(float volume)
+		LeanTween.value(gameObject, engineSound.volume, 0f, 0.6f).setOnUpdate(delegate(float volume)
 		{
 			engineSound.volume = volume;
-		}).setOnComplete((System.Action)delegate
+		}).setOnComplete(delegate()
 		{
 			engineSound.Stop();
 		});
@@ -602,7 +601,7 @@ public class CarController : MonoBehaviour
 		LeanTween.value(turboSound.gameObject, turboSound.volume, 0f, 0.5f).setOnUpdate(delegate(float volume)
 		{
 			turboSound.volume = volume;
-		}).setOnComplete((System.Action)delegate
+		}).setOnComplete(delegate()
 		{
 			turboSound.Stop();
 		});

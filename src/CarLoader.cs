@@ -16,32 +16,32 @@ public class CarLoader : MonoBehaviour
 	public GameObject GetCar()
 	{
 		int actualCarIndex = GameData.GetActualCarIndex();
-		GameObject gameObject;
-		CarController component;
+		GameObject car;
+		CarController carController;
 		if (actualCarIndex == 0)
 		{
-			gameObject = Object.Instantiate(car1);
-			component = gameObject.GetComponent<CarController>();
+			car = Instantiate(car1);
+			carController = car.GetComponent<CarController>();
 		}
 		else if (actualCarIndex == 1)
 		{
-			gameObject = Object.Instantiate(car2);
-			component = gameObject.GetComponent<CarController>();
+			car = Instantiate(car2);
+			carController = car.GetComponent<CarController>();
 		}
 		else if (actualCarIndex == 2)
 		{
-			gameObject = Object.Instantiate(car3);
-			component = gameObject.GetComponent<CarController>();
+			car = Instantiate(car3);
+			carController = car.GetComponent<CarController>();
 		}
 		else
 		{
 			// Any index other than 0 to 2 falls back to car4.
-			gameObject = Object.Instantiate(car4);
-			component = gameObject.GetComponent<CarController>();
+			car = Instantiate(car4);
+			carController = car.GetComponent<CarController>();
 		}
 		// Instantiate has already run Awake, but Start has not run yet, so upgrades are in place
 		// before the car's first Start and physics step.
-		component.SetCar();
-		return gameObject;
+		carController.SetCar();
+		return car;
 	}
 }

@@ -29,10 +29,10 @@ public class SmallZombie : MonoBehaviour
         // A single enumerator is kept, so StartCoroutine and StopCoroutine act on the same run.
         // Starting again resumes the walk rather than restarting it.
         moveZombie = Move();
-        Vector2 temp = _rigidbody2D.centerOfMass;
+        Vector2 centerOfMass = _rigidbody2D.centerOfMass;
         // Lowers the centre of mass by 0.6 units, so the body tips less easily.
-        temp.y -= 0.6f;
-        _rigidbody2D.centerOfMass = temp;
+        centerOfMass.y -= 0.6f;
+        _rigidbody2D.centerOfMass = centerOfMass;
     }
     private void HandleEvent(TrackEntry trackEntry, Event e)
     {        
