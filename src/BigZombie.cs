@@ -24,13 +24,13 @@ public class BigZombie : MonoBehaviour
 	public float walkingSpeed = 1f;
 
 	[Space(18f)]
-	[SpineAnimation("", "", true, false)]
+	[SpineAnimation]
 	public string idleAnimation;
 
-	[SpineAnimation("", "", true, false)]
+	[SpineAnimation]
 	public string walkAnimation;
 
-	[SpineAnimation("", "", true, false)]
+	[SpineAnimation]
 	public string runAnimation;
 
 	private bool run;
@@ -71,12 +71,12 @@ public class BigZombie : MonoBehaviour
 		// The loop ends once the rigidbody is destroyed, and the zombie then falls back to idle.
 		while (_rigidbody2D != null)
 		{
-			_rigidbody2D.MovePosition(base.transform.position + -base.transform.right * runningSpeed * Time.deltaTime);
+			_rigidbody2D.MovePosition(transform.position + -transform.right * runningSpeed * Time.deltaTime);
 			// A z rotation between 60 and 100 degrees counts as fallen over.
-			if (base.transform.eulerAngles.z > 60f && base.transform.eulerAngles.z < 100f)
+			if (transform.eulerAngles.z > 60f && transform.eulerAngles.z < 100f)
 			{
 				StopAnimation();
-				Object.Destroy(_rigidbody2D);
+				Destroy(_rigidbody2D);
 				zombieScript.ApplyRagdol();
 			}
 			yield return null;
@@ -92,8 +92,8 @@ public class BigZombie : MonoBehaviour
 		animationState.TimeScale = walkAnimationSpeed;
 		while (_rigidbody2D != null)
 		{
-			_rigidbody2D.MovePosition(base.transform.position + -base.transform.right * walkingSpeed * Time.deltaTime);
-			if (base.transform.eulerAngles.z > 60f && base.transform.eulerAngles.z < 100f)
+			_rigidbody2D.MovePosition(transform.position + -transform.right * walkingSpeed * Time.deltaTime);
+			if (transform.eulerAngles.z > 60f && transform.eulerAngles.z < 100f)
 			{
 				StopAnimation();
 				zombieScript.ApplyRagdol();
@@ -124,7 +124,7 @@ public class BigZombie : MonoBehaviour
 		isZombieDead = true;
 		StopCoroutine(moveZombie);
 		StopCoroutine(runZombie);
-		Object.Destroy(_rigidbody2D);
+		Destroy(_rigidbody2D);
 	}
 
 	private void OnBecameVisible()
@@ -135,7 +135,7 @@ public class BigZombie : MonoBehaviour
 			zombieScript.levelController.musicController.PlayZombieRoarSound();
 			roarSoundPlayed = true;
 		}
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		StartMove();
 		skeletonAnimation.enabled = true;
 	}

@@ -665,7 +665,7 @@ public class LevelUIController : MonoBehaviour
         // Coins are truncated to int after multiplying by the unit and the doubler.
         distanceCoins = (int)(LevelController.distance * CoinManager.distanceCoinUnit * CoinManager.coinDoubler);
 
-        LeanTween.value(0f, (float)distanceCoins, distBarfillAmount).setOnUpdate((float coins) =>
+        LeanTween.value(0f, distanceCoins, distBarfillAmount).setOnUpdate((float coins) =>
         {
             resScrn_distanceCoinsText.text = (int)coins + TextManager.coinTMP;
 
@@ -691,7 +691,7 @@ public class LevelUIController : MonoBehaviour
 
         zombieCoins = (int)(LevelController.zombiesHit * CoinManager.zombieHitsCoinUnit * CoinManager.coinDoubler);
 
-        LeanTween.value(0f, (float)zombieCoins, distBarfillAmount).setOnUpdate((float coins) =>
+        LeanTween.value(0f, zombieCoins, distBarfillAmount).setOnUpdate((float coins) =>
         {
             resScrn_zombiesHitCoinsText.text = (int)coins + TextManager.coinTMP;
 
@@ -719,7 +719,7 @@ public class LevelUIController : MonoBehaviour
 
         averageSpeedCoins = (int)(LevelController.averageSpeed * CoinManager.averageSpeedCoinUnit * CoinManager.coinDoubler);
 
-        LeanTween.value(0f, (float)averageSpeedCoins, distBarfillAmount).setOnUpdate((float avgSpeedCoins) =>
+        LeanTween.value(0f, averageSpeedCoins, distBarfillAmount).setOnUpdate((float avgSpeedCoins) =>
         {
             resScrn_averageSpeedCoinsText.text = (int)avgSpeedCoins + TextManager.coinTMP;
 
@@ -1073,13 +1073,13 @@ public class LevelUIController : MonoBehaviour
                         warningTexts[i].color = textColor;
                     }).setOnComplete(() =>
                     {
-                        LTDescr u = LeanTween.value(1f, 0f, 0.2f)
+                        LeanTween.value(1f, 0f, 0.2f)
                             .setOnUpdate((float alpha) =>
                             {
                                 textColor.a = alpha;
                                 warningTexts[i].color = textColor;
-                            });
-                        u.setOnComplete(() =>
+                            })
+                        .setOnComplete(() =>
                         {
                             warningTexts[i].gameObject.SetActive(false);
 
